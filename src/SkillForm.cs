@@ -23,8 +23,7 @@ namespace ASOTool
 		private Label label1;
 
 		/// <summary>
-		/// This list is never cleared, so rows accumulate across drops. A second drop writes the
-		/// first file's rows again, followed by the new ones.
+		/// Holds the rows of the file being read; ReadExcel clears it, so each drop writes only its own rows.
 		/// </summary>
 		private List<Skill.newSkill> listItems = new List<Skill.newSkill>();
 
@@ -35,6 +34,7 @@ namespace ASOTool
 
 		public void ReadExcel(string pathToExcelFile)
 		{
+			listItems.Clear();
 			// The workbook is opened read-only, so the source spreadsheet is not modified.
 			Excel.Workbook workbook = new Excel.Application().Workbooks.Open(pathToExcelFile, 0, true, 5, "", "", true, Excel.XlPlatform.xlWindows, "\t", false, false, 0, true, 1, 0);
 			Excel._Worksheet worksheet = (Excel._Worksheet)workbook.Sheets[1];
@@ -147,15 +147,14 @@ namespace ASOTool
 				stringBuilder.Append(listItem.Base_Min_HP + ";");
 				stringBuilder.Append(listItem.Additional_Min_HP + ";");
 				stringBuilder.Append(listItem.Base_Max_HP + ";");
-				// The last field ends the line with "\n" instead of ";". WriteLine then adds one
-				// more line break, so each save ends with an empty line.
+				// The last field ends the line with "\n" instead of ";".
 				stringBuilder.Append(listItem.Additional_Max_HP + "\n");
 			}
 			// The file is opened in append mode, so repeated drops keep growing SkillSQL.csv in
 			// the current working folder. That folder is not necessarily the program's folder.
 			using (StreamWriter streamWriter = new StreamWriter(Directory.GetCurrentDirectory() + "\\SkillSQL.csv", append: true))
 			{
-				streamWriter.WriteLine(stringBuilder.ToString());
+				streamWriter.Write(stringBuilder.ToString());
 				streamWriter.Close();
 			}
 		}
