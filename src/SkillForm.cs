@@ -35,72 +35,87 @@ namespace ASOTool
 		public void ReadExcel(string pathToExcelFile)
 		{
 			listItems.Clear();
-			// The workbook is opened read-only, so the source spreadsheet is not modified.
-			Excel.Workbook workbook = new Excel.Application().Workbooks.Open(pathToExcelFile, 0, true, 5, "", "", true, Excel.XlPlatform.xlWindows, "\t", false, false, 0, true, 1, 0);
-			Excel._Worksheet worksheet = (Excel._Worksheet)workbook.Sheets[1];
-			Excel.Range range = worksheet.UsedRange;
-			int count = range.Rows.Count;
-			_ = range.Columns.Count;
-			// label2 holds the total row count and label3 the last row read, shown around the "/"
-			// in label4 as progress.
-			label2.Text = count.ToString();
-			// Rows count from the first row of the used range, so a header row is exported like
-			// any data row. Cell indices are relative to that range, not to the sheet, so a sheet
-			// whose used range does not start in column A shifts every column below.
-			for (int i = 1; i <= count; i++)
+			// Excel runs hidden behind this Application: the workbook is closed and Excel quit once the
+			// drop is done, whether it succeeded or failed.
+			Excel.Application application = new Excel.Application();
+			Excel.Workbook workbook = null;
+			try
 			{
-				Skill.newSkill newSkill = new Skill.newSkill();
-				// Every cell read in this loop must be non-empty. An empty cell has a null Value2,
-				// the ToString call throws, and the method exits before SaveToExcel, so nothing
-				// from that drop is written.
-				newSkill.ID = Convert.ToString((range.Cells[i, 2] as Excel.Range).Value2.ToString());
-				newSkill.Book_id = Convert.ToString((range.Cells[i, 121] as Excel.Range).Value2.ToString());
-				newSkill.Name = Convert.ToString((range.Cells[i, 3] as Excel.Range).Value2.ToString());
-				newSkill.Target = Convert.ToString((range.Cells[i, 9] as Excel.Range).Value2.ToString());
-				newSkill.Passive_type = Convert.ToString((range.Cells[i, 10] as Excel.Range).Value2.ToString());
-				newSkill.Type = Convert.ToString((range.Cells[i, 14] as Excel.Range).Value2.ToString());
-				newSkill.Max_Plus = Convert.ToString((range.Cells[i, 19] as Excel.Range).Value2.ToString());
-				newSkill.Slot = Convert.ToString((range.Cells[i, 20] as Excel.Range).Value2.ToString());
-				newSkill.Base_Duration = Convert.ToString((range.Cells[i, 47] as Excel.Range).Value2.ToString());
-				newSkill.Additional_Duration = Convert.ToString((range.Cells[i, 48] as Excel.Range).Value2.ToString());
-				newSkill.Cast_Time = Convert.ToString((range.Cells[i, 45] as Excel.Range).Value2.ToString());
-				newSkill.Base_Chi = Convert.ToString((range.Cells[i, 51] as Excel.Range).Value2.ToString());
-				newSkill.Additional_Chi = Convert.ToString((range.Cells[i, 52] as Excel.Range).Value2.ToString());
-				newSkill.Base_min_multiplier = Convert.ToString((range.Cells[i, 57] as Excel.Range).Value2.ToString());
-				newSkill.Additional_min_multiplier = Convert.ToString((range.Cells[i, 58] as Excel.Range).Value2.ToString());
-				newSkill.Base_max_multiplier = Convert.ToString((range.Cells[i, 59] as Excel.Range).Value2.ToString());
-				newSkill.Additional_max_multiplier = Convert.ToString((range.Cells[i, 60] as Excel.Range).Value2.ToString());
-				newSkill.Base_Radius = Convert.ToString((range.Cells[i, 63] as Excel.Range).Value2.ToString());
-				newSkill.Additional_Radius = Convert.ToString((range.Cells[i, 64] as Excel.Range).Value2.ToString());
-				// Column 13 becomes a flag: a cell reading "0" gives "False", and any other value
-				// gives "True". A numeric 0 stored as a double still prints as "0".
-				if (Convert.ToString((range.Cells[i, 13] as Excel.Range).Value2.ToString()) == "0")
+				// The workbook is opened read-only, so the source spreadsheet is not modified.
+				workbook = application.Workbooks.Open(pathToExcelFile, 0, true, 5, "", "", true, Excel.XlPlatform.xlWindows, "\t", false, false, 0, true, 1, 0);
+				Excel._Worksheet worksheet = (Excel._Worksheet)workbook.Sheets[1];
+				Excel.Range range = worksheet.UsedRange;
+				int count = range.Rows.Count;
+				_ = range.Columns.Count;
+				// label2 holds the total row count and label3 the last row read, shown around the "/"
+				// in label4 as progress.
+				label2.Text = count.ToString();
+				// Rows count from the first row of the used range, so a header row is exported like
+				// any data row. Cell indices are relative to that range, not to the sheet, so a sheet
+				// whose used range does not start in column A shifts every column below.
+				for (int i = 1; i <= count; i++)
 				{
-					newSkill.Passive = "False";
+					Skill.newSkill newSkill = new Skill.newSkill();
+					// Every cell read in this loop must be non-empty. An empty cell has a null Value2,
+					// the ToString call throws, and the method exits before SaveToExcel, so nothing
+					// from that drop is written.
+					newSkill.ID = Convert.ToString((range.Cells[i, 2] as Excel.Range).Value2.ToString());
+					newSkill.Book_id = Convert.ToString((range.Cells[i, 121] as Excel.Range).Value2.ToString());
+					newSkill.Name = Convert.ToString((range.Cells[i, 3] as Excel.Range).Value2.ToString());
+					newSkill.Target = Convert.ToString((range.Cells[i, 9] as Excel.Range).Value2.ToString());
+					newSkill.Passive_type = Convert.ToString((range.Cells[i, 10] as Excel.Range).Value2.ToString());
+					newSkill.Type = Convert.ToString((range.Cells[i, 14] as Excel.Range).Value2.ToString());
+					newSkill.Max_Plus = Convert.ToString((range.Cells[i, 19] as Excel.Range).Value2.ToString());
+					newSkill.Slot = Convert.ToString((range.Cells[i, 20] as Excel.Range).Value2.ToString());
+					newSkill.Base_Duration = Convert.ToString((range.Cells[i, 47] as Excel.Range).Value2.ToString());
+					newSkill.Additional_Duration = Convert.ToString((range.Cells[i, 48] as Excel.Range).Value2.ToString());
+					newSkill.Cast_Time = Convert.ToString((range.Cells[i, 45] as Excel.Range).Value2.ToString());
+					newSkill.Base_Chi = Convert.ToString((range.Cells[i, 51] as Excel.Range).Value2.ToString());
+					newSkill.Additional_Chi = Convert.ToString((range.Cells[i, 52] as Excel.Range).Value2.ToString());
+					newSkill.Base_min_multiplier = Convert.ToString((range.Cells[i, 57] as Excel.Range).Value2.ToString());
+					newSkill.Additional_min_multiplier = Convert.ToString((range.Cells[i, 58] as Excel.Range).Value2.ToString());
+					newSkill.Base_max_multiplier = Convert.ToString((range.Cells[i, 59] as Excel.Range).Value2.ToString());
+					newSkill.Additional_max_multiplier = Convert.ToString((range.Cells[i, 60] as Excel.Range).Value2.ToString());
+					newSkill.Base_Radius = Convert.ToString((range.Cells[i, 63] as Excel.Range).Value2.ToString());
+					newSkill.Additional_Radius = Convert.ToString((range.Cells[i, 64] as Excel.Range).Value2.ToString());
+					// Column 13 becomes a flag: a cell reading "0" gives "False", and any other value
+					// gives "True". A numeric 0 stored as a double still prints as "0".
+					if (Convert.ToString((range.Cells[i, 13] as Excel.Range).Value2.ToString()) == "0")
+					{
+						newSkill.Passive = "False";
+					}
+					else
+					{
+						newSkill.Passive = "True";
+					}
+					newSkill.Base_Passive = Convert.ToString((range.Cells[i, 68] as Excel.Range).Value2.ToString());
+					newSkill.Additional_Passive = Convert.ToString((range.Cells[i, 69] as Excel.Range).Value2.ToString());
+					newSkill.Infection_ID = Convert.ToString((range.Cells[i, 125] as Excel.Range).Value2.ToString());
+					newSkill.Area_center = Convert.ToString((range.Cells[i, 11] as Excel.Range).Value2.ToString());
+					newSkill.Cooldown = Convert.ToString((range.Cells[i, 65] as Excel.Range).Value2.ToString());
+					newSkill.Poison_damage = Convert.ToString((range.Cells[i, 70] as Excel.Range).Value2.ToString());
+					newSkill.Additional_Poison_damage = Convert.ToString((range.Cells[i, 71] as Excel.Range).Value2.ToString());
+					newSkill.Confusion_damage = Convert.ToString((range.Cells[i, 74] as Excel.Range).Value2.ToString());
+					newSkill.Additional_Confusion_damage = Convert.ToString((range.Cells[i, 75] as Excel.Range).Value2.ToString());
+					newSkill.Para_damage = Convert.ToString((range.Cells[i, 78] as Excel.Range).Value2.ToString());
+					newSkill.Additional_Para_damage = Convert.ToString((range.Cells[i, 79] as Excel.Range).Value2.ToString());
+					newSkill.Base_Min_HP = Convert.ToString((range.Cells[i, 102] as Excel.Range).Value2.ToString());
+					newSkill.Additional_Min_HP = Convert.ToString((range.Cells[i, 103] as Excel.Range).Value2.ToString());
+					newSkill.Base_Max_HP = Convert.ToString((range.Cells[i, 104] as Excel.Range).Value2.ToString());
+					newSkill.Additional_Max_HP = Convert.ToString((range.Cells[i, 105] as Excel.Range).Value2.ToString());
+					listItems.Add(newSkill);
+					label3.Text = i.ToString();
 				}
-				else
-				{
-					newSkill.Passive = "True";
-				}
-				newSkill.Base_Passive = Convert.ToString((range.Cells[i, 68] as Excel.Range).Value2.ToString());
-				newSkill.Additional_Passive = Convert.ToString((range.Cells[i, 69] as Excel.Range).Value2.ToString());
-				newSkill.Infection_ID = Convert.ToString((range.Cells[i, 125] as Excel.Range).Value2.ToString());
-				newSkill.Area_center = Convert.ToString((range.Cells[i, 11] as Excel.Range).Value2.ToString());
-				newSkill.Cooldown = Convert.ToString((range.Cells[i, 65] as Excel.Range).Value2.ToString());
-				newSkill.Poison_damage = Convert.ToString((range.Cells[i, 70] as Excel.Range).Value2.ToString());
-				newSkill.Additional_Poison_damage = Convert.ToString((range.Cells[i, 71] as Excel.Range).Value2.ToString());
-				newSkill.Confusion_damage = Convert.ToString((range.Cells[i, 74] as Excel.Range).Value2.ToString());
-				newSkill.Additional_Confusion_damage = Convert.ToString((range.Cells[i, 75] as Excel.Range).Value2.ToString());
-				newSkill.Para_damage = Convert.ToString((range.Cells[i, 78] as Excel.Range).Value2.ToString());
-				newSkill.Additional_Para_damage = Convert.ToString((range.Cells[i, 79] as Excel.Range).Value2.ToString());
-				newSkill.Base_Min_HP = Convert.ToString((range.Cells[i, 102] as Excel.Range).Value2.ToString());
-				newSkill.Additional_Min_HP = Convert.ToString((range.Cells[i, 103] as Excel.Range).Value2.ToString());
-				newSkill.Base_Max_HP = Convert.ToString((range.Cells[i, 104] as Excel.Range).Value2.ToString());
-				newSkill.Additional_Max_HP = Convert.ToString((range.Cells[i, 105] as Excel.Range).Value2.ToString());
-				listItems.Add(newSkill);
-				label3.Text = i.ToString();
+				SaveToExcel();
 			}
-			SaveToExcel();
+			finally
+			{
+				if (workbook != null)
+				{
+					workbook.Close(false);
+				}
+				application.Quit();
+			}
 		}
 
 		/// <summary>

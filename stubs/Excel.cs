@@ -13,6 +13,11 @@ namespace Microsoft.Office.Interop.Excel
 	public class Application
 	{
 		public Workbooks Workbooks { get; } = new Workbooks();
+
+		// No Excel process runs behind this stand-in, so there is none to end.
+		public void Quit()
+		{
+		}
 	}
 
 	public class Workbooks
@@ -47,6 +52,12 @@ namespace Microsoft.Office.Interop.Excel
 	public class Workbook
 	{
 		public Sheets Sheets { get; } = new Sheets();
+
+		// The file was closed once read, and nothing is saved back: the sheets read are let go.
+		public void Close(object SaveChanges)
+		{
+			Sheets.List.Clear();
+		}
 	}
 
 	public class Sheets
