@@ -46,7 +46,6 @@ namespace ASOTool
 				Excel._Worksheet worksheet = (Excel._Worksheet)workbook.Sheets[1];
 				Excel.Range range = worksheet.UsedRange;
 				int count = range.Rows.Count;
-				_ = range.Columns.Count;
 				// label2 holds the total row count and label3 the last row read, shown around the "/"
 				// in label4 as progress.
 				label2.Text = count.ToString();
