@@ -56,7 +56,7 @@ namespace ASOTool
 				{
 					Skill.newSkill newSkill = new Skill.newSkill();
 					// Every cell read in this loop must be non-empty. An empty cell has a null Value2,
-					// the ToString call throws, and the method exits before SaveToExcel, so nothing
+					// the ToString call throws, and the method exits before SaveToCsv, so nothing
 					// from that drop is written.
 					newSkill.ID = Convert.ToString((range.Cells[i, 2] as Excel.Range).Value2.ToString());
 					newSkill.Book_id = Convert.ToString((range.Cells[i, 121] as Excel.Range).Value2.ToString());
@@ -105,7 +105,7 @@ namespace ASOTool
 					listItems.Add(newSkill);
 					label3.Text = i.ToString();
 				}
-				SaveToExcel();
+				SaveToCsv();
 			}
 			finally
 			{
@@ -122,7 +122,7 @@ namespace ASOTool
 		/// order differs from the column order used when reading. The import side must expect this
 		/// layout, so a field is only added or moved here together with the import.
 		/// </summary>
-		public void SaveToExcel()
+		public void SaveToCsv()
 		{
 			StringBuilder stringBuilder = new StringBuilder();
 			foreach (Skill.newSkill listItem in listItems)

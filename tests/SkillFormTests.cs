@@ -7,7 +7,7 @@ namespace ASOTool.Tests
 {
 	public class SkillFormTests
 	{
-		// The columns that SaveToExcel writes, in its order; column 13 becomes the Passive flag.
+		// The columns that SaveToCsv writes, in its order; column 13 becomes the Passive flag.
 		private static readonly int[] written = { 2, 121, 3, 9, 10, 14, 19, 20, 47, 48, 45, 51, 52, 57, 58, 59, 60, 63, 64, 13, 68, 69, 125, 11, 65, 70, 71, 74, 75, 78, 79, 102, 103, 104, 105 };
 
 		// Receives a drag as the window does: DragEnter, then DragDrop where the drag was accepted.
